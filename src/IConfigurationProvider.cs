@@ -1,0 +1,9 @@
+namespace Valbeto.SocketMessageBus.Service
+{
+	public interface IConfigurationProvider
+	{
+		string ServiceName { get; }
+		int PortNumber { get; }
+		int DiagnosticPortNumber { get; }
+	}
+}

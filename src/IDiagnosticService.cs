@@ -1,0 +1,8 @@
+namespace Valbeto.SocketMessageBus.Service
+{
+	public interface IDiagnosticService
+	{
+		DiagnosticSummary SummarizeStatistics();
+		ClientListSummary SummarizeClients();
+	}
+}

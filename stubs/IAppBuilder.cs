@@ -1,0 +1,8 @@
+// Stand-in for Owin's IAppBuilder.
+namespace Owin
+{
+	public interface IAppBuilder
+	{
+		void Use(System.Net.Http.HttpMessageHandler middleware);
+	}
+}
