@@ -103,6 +103,9 @@ namespace Valbeto.SocketMessageBus.Service
 					string.Format("net.tcp://{0}:{1}/bus", System.Net.Dns.GetHostName(), _configurationProvider.PortNumber)
 				);
 				this._serviceHost.Open();
+
+				this._diagnosticServer = new DiagnosticServer();
+				this._diagnosticServer.Start(string.Format("http://+:{0}/", _configurationProvider.DiagnosticPortNumber));
 			}
 			catch (System.Exception e)
 			{
@@ -115,6 +118,7 @@ namespace Valbeto.SocketMessageBus.Service
 			try
 			{
 				this._serviceHost.Close();
+				this._diagnosticServer.Stop();
 			}
 			catch (System.Exception e)
 			{
