@@ -32,14 +32,14 @@ namespace Valbeto.SocketMessageBus.Service
                         switch (args[0])
                         {
                             case "--install":
-                                var installParameters1 = new System.Collections.Generic.List<string>();
+                                var installParameters = new System.Collections.Generic.List<string>();
                                 for (var i = 1; i < args.Length; i++)
                                 {
-                                    installParameters1.Add(args[i]);
+                                    installParameters.Add(args[i]);
                                 }
 
-								installParameters1.Add(System.Reflection.Assembly.GetExecutingAssembly().Location);
-								System.Configuration.Install.ManagedInstallerClass.InstallHelper(installParameters1.ToArray());
+								installParameters.Add(System.Reflection.Assembly.GetExecutingAssembly().Location);
+								System.Configuration.Install.ManagedInstallerClass.InstallHelper(installParameters.ToArray());
 
 								System.Console.WriteLine("Press any key to exit...");
 								System.Console.ReadKey();
@@ -47,16 +47,16 @@ namespace Valbeto.SocketMessageBus.Service
 								return;
 
                             case "--uninstall":
-								var installParameters2 = new System.Collections.Generic.List<string>();
+								var uninstallParameters = new System.Collections.Generic.List<string>();
 								for (var i = 1; i < args.Length; i++)
 								{
-									installParameters2.Add(args[i]);
+									uninstallParameters.Add(args[i]);
 								}
 
-								installParameters2.Add(System.Reflection.Assembly.GetExecutingAssembly().Location);
-								installParameters2.Add("/u");
+								uninstallParameters.Add(System.Reflection.Assembly.GetExecutingAssembly().Location);
+								uninstallParameters.Add("/u");
 
-								System.Configuration.Install.ManagedInstallerClass.InstallHelper(installParameters2.ToArray());
+								System.Configuration.Install.ManagedInstallerClass.InstallHelper(uninstallParameters.ToArray());
 								System.Console.WriteLine("Press any key to exit...");
 								System.Console.ReadKey();
 
